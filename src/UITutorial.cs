@@ -101,7 +101,7 @@ public class UITutorial : MonoBehaviour
 
         if(_displayType == DisplayType.FirstLaunch)
         {
-            if(GameController.Instance.GamePlayCounter <= 1)
+            if(GameController.Instance.GamePlayCounter <= 1 && SaveGameController.Instance.SaveGameData.TutorialEnabled)
             {
                 _uiController.UITutorial();
             }

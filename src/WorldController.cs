@@ -52,6 +52,7 @@ public class WorldController : MonoBehaviour
 
     public void StartGame()
     {
+        SetDifficulty();
         SaveGameController.Instance.SaveGameData.NewGameReset();
 
         _uiViewScore.UpdateScoreText(0);
