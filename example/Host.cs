@@ -13,10 +13,12 @@ using UnityEngine.UI;
 public static class Host
 {
     public const float FrameTime = 1f / 60f;
+    static readonly UIController.UIType[] RoundScreens = { UIController.UIType.Game, UIController.UIType.Pause, UIController.UIType.Tutorial, UIController.UIType.Countdown, UIController.UIType.GameContinue, UIController.UIType.GameOver };
 
     public static void Start(string dataPath)
     {
         Engine.Reset();
+        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         Application.persistentDataPath = dataPath;
         Scenes.Register();
         Engine.LoadScene("Load");
@@ -101,9 +103,9 @@ public static class Host
         UIController ui = UnityEngine.Object.FindObjectOfType<UIController>();
         if (ui == null) return "splash\n";
         screen.AppendLine("screen: " + ui.ActiveUI);
-        GameObject panel = Engine.Objects.FirstOrDefault(o => o.name == ui.ActiveUI.ToString());
+        GameObject panel = Engine.Objects.FirstOrDefault(o => o.name == ui.ActiveUI.ToString() && o.GetComponent<UIAnimator>() != null);
         if (panel != null) Describe(panel.transform, screen);
-        if (!ui.UIStack.Contains(UIController.UIType.Game)) return screen.ToString();
+        if (!RoundScreens.Contains(ui.ActiveUI)) return screen.ToString();
         screen.AppendLine("HUD:" + string.Concat(new[] { "Score", "PlayerCaught", "EnemyCaught", "Difficulty" }.Select(n => " " + n + " " + Named(n).GetComponent<TextMeshProUGUI>().text)));
         for (int row = 7; row >= 0; row--)
         {
@@ -122,7 +124,7 @@ public static class Host
 
     static void Describe(Transform t, StringBuilder screen)
     {
-        if (!t.gameObject.activeInHierarchy || t.GetComponent<Board>() != null) return;
+        if (!t.gameObject.activeInHierarchy || t.GetComponent<Board>() != null || t.name == "Backdrop") return;
         TextMeshProUGUI text = t.GetComponent<TextMeshProUGUI>();
         if (text != null && text.text != "") screen.AppendLine("  " + t.name + ": " + text.text);
         else if (t.GetComponent<Button>() != null || t.GetComponent<Toggle>() != null || t.GetComponent<Slider>() != null) screen.AppendLine("  [" + t.name + "]");

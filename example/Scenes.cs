@@ -51,7 +51,14 @@ public static class Scenes
         analytics.AddComponent<UnityAnalyticsController>();
         analytics.AddComponent<AnalyticsTracker>();
         AdController ads = new GameObject("AdController").AddComponent<AdController>();
-        IAPController iap = new GameObject("IAPController").AddComponent<IAPController>();
+        foreach (string platform in new[] { "android", "iOS" })
+            foreach (string unit in new[] { "Banner", "Interstitial", "RewardBasedVideo" })
+                Set(ads, "_" + platform + unit + "AdUnitId", "test-" + platform + "-" + unit);
+        Set(new GameObject("IAPController").AddComponent<IAPController>(), "_iapProductDataList", new List<IAPProductData>
+        {
+            new IAPProductData { ID = "coins100", Price = "0.99", Amount = 100, Currency = IAPProductData.CurrencyType.Coin },
+            new IAPProductData { ID = "coins500", Price = "3.99", Amount = 500, Currency = IAPProductData.CurrencyType.Coin },
+        });
         UIMarketingController marketing = new GameObject("UIMarketingController").AddComponent<UIMarketingController>();
         new GameObject("DebugFile").AddComponent<DebugFile>();
         WorldController world = new GameObject("WorldController").AddComponent<WorldController>();
@@ -127,18 +134,17 @@ public static class Scenes
         MenuButton("Credits", menu, ui.UICredits);
         MenuButton("Rate", menu, game.RateGame);
         Set(Text("Coins", menu, "0").gameObject.AddComponent<UIViewCoin>(), "_coinText", Find<TextMeshProUGUI>(menu, "Coins"));
-        ScrollRect picker = Ui<ScrollRect>("Difficulty", menu);
+        ScrollRect picker = Ui<ScrollRect>("DifficultyPicker", menu);
         picker.content = Ui<RectTransform>("Pages", picker.transform);
         Text("Normal", picker.content, "Normal");
         Text("Hard", picker.content, "Hard");
         Set(world, "_uiScrollRectSnapScroll", picker.gameObject.AddComponent<UIScrollRectSnapScroll>());
         Button crossPromotion = Click(Ui<Button>("CrossPromotion", menu), marketing.CrossPromotion);
-        crossPromotion.gameObject.AddComponent<Image>();
         Set(marketing, "_crossPromotionButton", crossPromotion);
+        Set(marketing, "_crossPromotionImage", crossPromotion.gameObject.AddComponent<Image>());
         Set(marketing, "_removeAdsGameObject", Ui<Button>("RemoveAds", menu).gameObject);
-        marketing.CrossPromotionGameDictionary = new Dictionary<UIMarketingController.CrossPromotionGameNameType, CrossPromotionGameData>();
-        foreach (UIMarketingController.CrossPromotionGameNameType name in Enum.GetValues(typeof(UIMarketingController.CrossPromotionGameNameType)))
-            marketing.CrossPromotionGameDictionary[name] = new CrossPromotionGameData { Sprite = new Sprite(), AndroidURL = "https://play.google.com/store/apps/details?id=com.example." + name, IOSURL = "https://apps.apple.com/app/" + name };
+        Set(marketing, "_crossPromotionGameDictionary", Enum.GetValues(typeof(UIMarketingController.CrossPromotionGameNameType)).Cast<UIMarketingController.CrossPromotionGameNameType>()
+            .ToDictionary(name => name, name => new CrossPromotionGameData { Sprite = new Sprite(), AndroidURL = "https://play.google.com/store/apps/details?id=com.example." + name, IOSURL = "https://apps.apple.com/app/id000000000" + (int)name }));
 
         // Options.
         Transform options = Panel<UIOptions>("Options", "RightToCenter", "CenterToRight");
@@ -146,7 +152,7 @@ public static class Scenes
         Set(uiOptions, "_backgroundMusicSlider", Slide(Ui<Slider>("Music", options), uiOptions.SetBackgroundMusicVolume));
         Set(uiOptions, "_soundEffectsSlider", Slide(Ui<Slider>("Effects", options), uiOptions.SetSoundEffectsVolume));
         Set(uiOptions, "_vibrateToggle", Switch(Ui<Toggle>("Vibrate", options), uiOptions.SwitchVibrate));
-        Set(uiOptions, "_tutorialToggle", Switch(Ui<Toggle>("Tutorial", options), uiOptions.SwitchTutorial));
+        Set(uiOptions, "_tutorialToggle", Switch(Ui<Toggle>("TutorialSwitch", options), uiOptions.SwitchTutorial));
         Click(Ui<Button>("Reset", options), uiOptions.ConfirmResetGame);
         Click(Ui<Button>("Restore", options), uiOptions.RestoreIAP);
         Click(Ui<Button>("OptionsBack", options), ui.UIHide);

@@ -393,8 +393,8 @@ public class Board : MonoBehaviour
 			}
 		}
 
-		// The player may continue only if some white piece has an empty square to step to.
-		if (!canPlayerContinue)
+		// The player may continue if some white piece has an empty square to step to, or a capture to make.
+		if (!canPlayerContinue && !_pieceToTake)
 		{
 			_worldController.GameContinue(false);
 		}

@@ -101,7 +101,7 @@ namespace UnityEngine
             Application.platform = RuntimePlatform.Android;
             Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
             AudioListener.volume = 1f;
-            foreach (Type type in AppDomain.CurrentDomain.GetAssemblies().Where(a => a.GetReferencedAssemblies().Any(r => r.Name == typeof(Engine).Assembly.GetName().Name)).SelectMany(Types))
+            foreach (Type type in AppDomain.CurrentDomain.GetAssemblies().Where(a => a.GetReferencedAssemblies().Any(r => r.Name == typeof(Engine).Assembly.GetName().Name)).SelectMany(Types).Where(typeof(Component).IsAssignableFrom))
                 foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
                     if (typeof(Object).IsAssignableFrom(field.FieldType) && !field.IsInitOnly && !field.IsLiteral) field.SetValue(null, null);
         }
@@ -264,6 +264,7 @@ namespace UnityEngine
 
         private static void RemoveComponent(Component c)
         {
+            if (c is Behaviour b && b.awoken && !c.destroyed) Call(b, "OnDestroy");
             c.destroyed = true;
             if (!(c is Transform)) c.gameObject.components.Remove(c);
             _behaviours.Remove(c as Behaviour);
