@@ -207,7 +207,7 @@ public static class Scenes
         UIGameOver uiGameOver = gameOver.parent.GetComponent<UIGameOver>();
         Set(world, "_gameOverText", Text("Result", gameOver, ""));
         Set(world, "_coinText", Text("CoinsWon", gameOver, ""));
-        Set(uiGameOver, "_scoreText", Text("Time", gameOver, ""));
+        Set(uiGameOver, "_scoreText", Text("RoundTime", gameOver, ""));
         Set(uiGameOver, "_highScoreText", Text("HighScore", gameOver, ""));
         Button again = Click(Ui<Button>("PlayAgain", gameOver), ui.UIGame);
         Set(again.gameObject.AddComponent<Image>().gameObject.AddComponent<UIImageSpriteAnimator>(), "_animationSprite", new Sprite());

@@ -357,6 +357,7 @@ public class UIController : MonoBehaviour
         else if (_activeUI == UIType.Options) { _uiInfo.Display(true); }
         else if (_activeUI == UIType.Credits) { _uiInfo.Display(true); }
         else if (_activeUI == UIType.Shop) { _uiInfo.Display(true); }
+        else if (_activeUI == UIType.IAPShop) { _uiInfo.Display(true); }
         else if (_activeUI == UIType.GameOver) { _uiInfo.Display(true); }
         else if (_activeUI != UIType.Confirm) { Debug.Log("The display for this UI is not implemented yet..."); }
     }
