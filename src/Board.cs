@@ -973,8 +973,8 @@ public class Board : MonoBehaviour
 		//Reset the scale
 		to.transform.GetChild(0).transform.localScale = new Vector2(1f,1f);
 
-		//If the piece has become a king, end the move
-		if (to.MakeKing())
+		//If the piece has become a king, end the move (a king that was one already jumps on)
+		if (!to.King && to.MakeKing())
 		{
 			movingPiece.transform.DOLocalMoveX(0, 0.01f).OnComplete(DelayEnemyTurn);
 		}

@@ -229,6 +229,8 @@ public class UIController : MonoBehaviour
     public void UIGame()
     {
         AudioController.Instance.PlaySoundEffect(AudioController.SoundEffectType.ButtonClick);
+        // Each round may offer its continue once.
+        _uiGameContinue.GameContinueReset();
 
         // Full screens are shown with Display(false) and overlays with Display(true). In UIGame
         // and UIMainMenu, a closing overlay takes its background with it (Hide(true)), while a

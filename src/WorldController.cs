@@ -109,6 +109,7 @@ public class WorldController : MonoBehaviour
     public void ClearGame()
     {
         PoolController.Instance.ReturnAllPooledObjects();
+        _playerController.StopGame();
     }
 
     // *  GETTER   * //
