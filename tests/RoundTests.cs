@@ -121,6 +121,19 @@ public class RoundTests
     }
 
     [Fact]
+    public void J7_a_king_whose_capture_lands_on_the_edge_jumps_on()
+    {
+        using (Play play = new Play())
+        {
+            play.StartRound();
+            Play.Arrange("b......./...b.b../..W...../......../......../......../......../........");
+            play.Run("click 5,2", "click 7,4", "wait 1", "click 7,4", "click 7,4", "click 5,6", "wait 1");
+            Assert.Equal("x2", Play.Text("PlayerCaught"));
+            Assert.Equal('W', Play.Board()[2 * 9 + 6]);
+        }
+    }
+
+    [Fact]
     public void J8_twelve_captures_win_with_captures_plus_10_and_a_loss_pays_the_captures_only()
     {
         string dataPath;

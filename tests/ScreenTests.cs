@@ -106,8 +106,14 @@ public class ScreenTests
             Assert.Equal(1f, Time.timeScale);
             play.Run("key escape");
             Assert.Equal(UI.Pause, play.Screen);
-            play.Run("click Home");
+            play.Run("click 2,1", "click 3,2", "click Pause", "click Home");
             Assert.Equal(UI.MainMenu, play.Screen);
+            // The round is over: its clock stops and the opponent no longer answers on the hidden board.
+            string board = Play.Board();
+            seconds = play.Save.Score;
+            play.Run("wait 3");
+            Assert.Equal(seconds, play.Save.Score);
+            Assert.Equal(board, Play.Board());
         }
     }
 

@@ -167,6 +167,10 @@ public class ServiceTests
             Assert.Contains("[ads] rewarded video shown", play.Run("click ContinueYes"));
             Assert.Equal(UIController.UIType.GameOver, play.Screen);
             Assert.Equal("Lose", Play.Text("Result"));
+
+            // The next round offers its continue again.
+            play.Run("click PlayAgain", "wait 3.5", "call UIController.UIGameContinue");
+            Assert.Equal(UIController.UIType.GameContinue, play.Screen);
         }
     }
 
