@@ -20,12 +20,16 @@ namespace GoogleMobileAds.Api
             public AdRequest Build() => new AdRequest();
         }
 
-        // Loads while the device is online; offline it raises the failed event. Returns whether it loaded.
-        internal static bool Load(object ad, EventHandler<AdFailedToLoadEventArgs> failed)
+        // Raises the loaded event online, the failed one offline; returns whether it loaded.
+        internal static bool Load(object ad, EventHandler<EventArgs> loaded, EventHandler<AdFailedToLoadEventArgs> failed)
         {
-            if (Application.internetReachability != NetworkReachability.NotReachable) return true;
-            failed?.Invoke(ad, new AdFailedToLoadEventArgs { Message = "Network Error" });
-            return false;
+            if (Application.internetReachability == NetworkReachability.NotReachable)
+            {
+                failed?.Invoke(ad, new AdFailedToLoadEventArgs { Message = "Network Error" });
+                return false;
+            }
+            loaded?.Invoke(ad, EventArgs.Empty);
+            return true;
         }
     }
 
@@ -35,12 +39,13 @@ namespace GoogleMobileAds.Api
 
         public BannerView(string adUnitId, AdSize adSize, AdPosition position) { }
 
+        public event EventHandler<EventArgs> OnAdLoaded;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
 
         // A loaded banner shows itself.
         public void LoadAd(AdRequest request)
         {
-            _loaded = AdRequest.Load(this, OnAdFailedToLoad);
+            _loaded = AdRequest.Load(this, OnAdLoaded, OnAdFailedToLoad);
             Show();
         }
 
@@ -67,9 +72,10 @@ namespace GoogleMobileAds.Api
 
         public InterstitialAd(string adUnitId) { }
 
+        public event EventHandler<EventArgs> OnAdLoaded;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
 
-        public void LoadAd(AdRequest request) => _loaded = AdRequest.Load(this, OnAdFailedToLoad);
+        public void LoadAd(AdRequest request) => _loaded = AdRequest.Load(this, OnAdLoaded, OnAdFailedToLoad);
 
         public bool IsLoaded() => _loaded;
 
@@ -92,11 +98,12 @@ namespace GoogleMobileAds.Api
 
         public static RewardBasedVideoAd Instance { get; } = new RewardBasedVideoAd();
 
+        public event EventHandler<EventArgs> OnAdLoaded;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
         public event EventHandler<Reward> OnAdRewarded;
         public event EventHandler<EventArgs> OnAdClosed;
 
-        public void LoadAd(AdRequest request, string adUnitId) => _loaded = AdRequest.Load(this, OnAdFailedToLoad);
+        public void LoadAd(AdRequest request, string adUnitId) => _loaded = AdRequest.Load(this, OnAdLoaded, OnAdFailedToLoad);
 
         public bool IsLoaded() => _loaded;
 
