@@ -43,12 +43,7 @@ public sealed class Play : IDisposable
     }
 
     /// <summary>Play from the main menu, past the first play's tutorial and the countdown.</summary>
-    public void StartRound(bool tutorial = true)
-    {
-        Run("click Play");
-        if (tutorial) Run("click TutorialOK");
-        Run("wait 3.5");
-    }
+    public void StartRound() => Run("click Play", "click TutorialOK", "wait 3.5");
 
     public static T Get<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectOfType<T>();
     public static T Named<T>(string name) => Engine.Objects.First(o => o.name == name).GetComponent<T>();
