@@ -75,7 +75,7 @@ namespace DG.Tweening
         }
 
         internal override void Begin() => _apply = _begin();
-        internal override void Apply(float t) => _apply(Eased(t));
+        internal override void Apply(float t) => _apply(t < 1f ? Eased(t) : 1f);
     }
 
     public sealed class Sequence : Tween
@@ -143,28 +143,33 @@ namespace DG.Tweening
     {
         internal static Tweener To(object target, float duration, Func<Action<float>> begin) => new Tweener(target, duration, begin);
 
+        // At t = 1 these give the end value itself, not start + (end - start) * 1.
+        private static float Lerp(float a, float b, float t) => t == 1f ? b : a + (b - a) * t;
+        private static Vector3 Lerp(Vector3 a, Vector3 b, float t) => t == 1f ? b : Vector3.LerpUnclamped(a, b, t);
+        private static Color Lerp(Color a, Color b, float t) => t == 1f ? b : Color.LerpUnclamped(a, b, t);
+
         public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration, bool snapping = false) =>
-            To(target, duration, () => { Vector3 start = target.localPosition; return t => target.localPosition = Vector3.LerpUnclamped(start, endValue, t); });
+            To(target, duration, () => { Vector3 start = target.localPosition; return t => target.localPosition = Lerp(start, endValue, t); });
 
         public static Tweener DOLocalMoveX(this Transform target, float endValue, float duration, bool snapping = false) =>
-            To(target, duration, () => { float start = target.localPosition.x; return t => target.localPosition = new Vector3(start + (endValue - start) * t, target.localPosition.y, target.localPosition.z); });
+            To(target, duration, () => { float start = target.localPosition.x; return t => target.localPosition = new Vector3(Lerp(start, endValue, t), target.localPosition.y, target.localPosition.z); });
 
         public static Tweener DOScale(this Transform target, Vector3 endValue, float duration) =>
-            To(target, duration, () => { Vector3 start = target.localScale; return t => target.localScale = Vector3.LerpUnclamped(start, endValue, t); });
+            To(target, duration, () => { Vector3 start = target.localScale; return t => target.localScale = Lerp(start, endValue, t); });
 
         public static Tweener DOScale(this Transform target, float endValue, float duration) => target.DOScale(new Vector3(endValue, endValue, endValue), duration);
 
         public static Tweener DOAnchorPos(this RectTransform target, Vector2 endValue, float duration, bool snapping = false) =>
-            To(target, duration, () => { Vector3 start = target.anchoredPosition; return t => target.anchoredPosition = Vector3.LerpUnclamped(start, endValue, t); });
+            To(target, duration, () => { Vector3 start = target.anchoredPosition; return t => target.anchoredPosition = Lerp(start, endValue, t); });
 
         public static Tweener DOAnchorPos3D(this RectTransform target, Vector3 endValue, float duration, bool snapping = false) =>
-            To(target, duration, () => { Vector3 start = target.anchoredPosition3D; return t => target.anchoredPosition3D = Vector3.LerpUnclamped(start, endValue, t); });
+            To(target, duration, () => { Vector3 start = target.anchoredPosition3D; return t => target.anchoredPosition3D = Lerp(start, endValue, t); });
 
         public static Tweener DOColor(this Graphic target, Color endValue, float duration) =>
-            To(target, duration, () => { Color start = target.color; return t => target.color = Color.LerpUnclamped(start, endValue, t); });
+            To(target, duration, () => { Color start = target.color; return t => target.color = Lerp(start, endValue, t); });
 
         public static Tweener DOFade(this Graphic target, float endValue, float duration) =>
-            To(target, duration, () => { float start = target.color.a; return t => target.color = new Color(target.color.r, target.color.g, target.color.b, start + (endValue - start) * t); });
+            To(target, duration, () => { float start = target.color.a; return t => target.color = new Color(target.color.r, target.color.g, target.color.b, Lerp(start, endValue, t)); });
 
         public static Tweener DOShakePosition(this Camera target, float duration, float strength = 3f, int vibrato = 10, float randomness = 90f, bool fadeOut = true)
         {

@@ -6,7 +6,7 @@ using UnityEngine;
 
 namespace GoogleMobileAds.Api
 {
-    public enum AdPosition { Top, Bottom }
+    public enum AdPosition { Bottom }
 
     public class AdSize
     {
@@ -20,16 +20,12 @@ namespace GoogleMobileAds.Api
             public AdRequest Build() => new AdRequest();
         }
 
-        // Raises the loaded event online, the failed one offline; returns whether it loaded.
-        internal static bool Load(object ad, EventHandler<EventArgs> loaded, EventHandler<AdFailedToLoadEventArgs> failed)
+        // Raises the failed event offline; returns whether it loaded.
+        internal static bool Load(object ad, EventHandler<AdFailedToLoadEventArgs> failed)
         {
-            if (Application.internetReachability == NetworkReachability.NotReachable)
-            {
-                failed?.Invoke(ad, new AdFailedToLoadEventArgs { Message = "Network Error" });
-                return false;
-            }
-            loaded?.Invoke(ad, EventArgs.Empty);
-            return true;
+            if (Application.internetReachability != NetworkReachability.NotReachable) return true;
+            failed?.Invoke(ad, new AdFailedToLoadEventArgs { Message = "Network Error" });
+            return false;
         }
     }
 
@@ -39,13 +35,12 @@ namespace GoogleMobileAds.Api
 
         public BannerView(string adUnitId, AdSize adSize, AdPosition position) { }
 
-        public event EventHandler<EventArgs> OnAdLoaded;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
 
         // A loaded banner shows itself.
         public void LoadAd(AdRequest request)
         {
-            _loaded = AdRequest.Load(this, OnAdLoaded, OnAdFailedToLoad);
+            _loaded = AdRequest.Load(this, OnAdFailedToLoad);
             Show();
         }
 
@@ -72,10 +67,9 @@ namespace GoogleMobileAds.Api
 
         public InterstitialAd(string adUnitId) { }
 
-        public event EventHandler<EventArgs> OnAdLoaded;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
 
-        public void LoadAd(AdRequest request) => _loaded = AdRequest.Load(this, OnAdLoaded, OnAdFailedToLoad);
+        public void LoadAd(AdRequest request) => _loaded = AdRequest.Load(this, OnAdFailedToLoad);
 
         public bool IsLoaded() => _loaded;
 
@@ -98,12 +92,11 @@ namespace GoogleMobileAds.Api
 
         public static RewardBasedVideoAd Instance { get; } = new RewardBasedVideoAd();
 
-        public event EventHandler<EventArgs> OnAdLoaded;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
         public event EventHandler<Reward> OnAdRewarded;
         public event EventHandler<EventArgs> OnAdClosed;
 
-        public void LoadAd(AdRequest request, string adUnitId) => _loaded = AdRequest.Load(this, OnAdLoaded, OnAdFailedToLoad);
+        public void LoadAd(AdRequest request, string adUnitId) => _loaded = AdRequest.Load(this, OnAdFailedToLoad);
 
         public bool IsLoaded() => _loaded;
 
@@ -113,7 +106,7 @@ namespace GoogleMobileAds.Api
             if (!_loaded) return;
             _loaded = false;
             Console.WriteLine("[ads] rewarded video shown");
-            OnAdRewarded?.Invoke(this, new Reward { Type = "coins", Amount = 50 });
+            OnAdRewarded?.Invoke(this, new Reward());
             OnAdClosed?.Invoke(this, EventArgs.Empty);
         }
     }

@@ -1,5 +1,6 @@
-// Stand-in for the Unity engine's UnityEngine namespace: only the members that src/ and the example
-// host call. Plain C#, written from those callers; Engine.cs drives the objects' life cycle.
+// Stand-in for the Unity engine's UnityEngine, UnityEngine.SceneManagement and UnityEngine.Analytics
+// namespaces: only the members that src/ and the example host call. Plain C#, written from those
+// callers; Engine.cs drives the objects' life cycle.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -25,13 +26,7 @@ namespace UnityEngine
         public override int GetHashCode() => base.GetHashCode();
         internal Object CloneRaw() => (Object)MemberwiseClone();
 
-        public static T Instantiate<T>(T original) where T : Object
-        {
-            if (original is GameObject go) return (T)(Object)Engine.Clone(go);
-            Component c = (Component)(Object)original;
-            GameObject clone = Engine.Clone(c.gameObject);
-            return (T)(Object)clone.components[c.gameObject.components.IndexOf(c)];
-        }
+        public static T Instantiate<T>(T original) where T : Object => (T)(Object)Engine.Clone((GameObject)(Object)original);
 
         public static void Destroy(Object obj) => Engine.DestroyLater(obj);
 
