@@ -32,8 +32,8 @@ public static class Host
         string argument = words.Length > 1 ? words[1] : "";
         switch (words[0])
         {
-            case "click": Press(Named(argument)); break;
-            case "set": SetValue(Named(argument), float.Parse(words[2], CultureInfo.InvariantCulture)); break;
+            case "click": if (!OnScreen(Named(argument))) return; Press(Named(argument)); break;
+            case "set": if (!OnScreen(Named(argument))) return; SetValue(Named(argument), float.Parse(words[2], CultureInfo.InvariantCulture)); break;
             case "key": Engine.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), argument, true)); break;
             case "pointer": Input.mousePosition = new Vector3(Number(argument), Number(words[2])); break;
             case "call": Call(argument, words.Skip(2).ToArray()); break;
@@ -47,6 +47,17 @@ public static class Host
     public static void Wait(float seconds)
     {
         for (int i = 0; i < Math.Round(seconds / FrameTime); i++) Engine.Frame(FrameTime);
+    }
+
+    // A finger reaches only what the top screen shows: an object on no panel, or on the active UI's panel.
+    static bool OnScreen(GameObject go)
+    {
+        Transform panel = go.transform;
+        while (panel != null && panel.GetComponent<UIAnimator>() == null) panel = panel.parent;
+        UIController ui = UnityEngine.Object.FindObjectOfType<UIController>();
+        if (panel == null || ui != null && panel.name == ui.ActiveUI.ToString()) return true;
+        Console.WriteLine(go.name + " is not on screen");
+        return false;
     }
 
     // A finger on the named object: its pointer-down handlers, then its button or toggle.

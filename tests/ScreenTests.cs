@@ -106,7 +106,7 @@ public class ScreenTests
             Assert.Equal(1f, Time.timeScale);
             play.Run("key escape");
             Assert.Equal(UI.Pause, play.Screen);
-            play.Run("click 2,1", "click 3,2", "click Pause", "click Home");
+            play.Run("click Resume", "wait 3.1", "click 2,1", "click 3,2", "click Pause", "click Home");
             Assert.Equal(UI.MainMenu, play.Screen);
             // The round is over: its clock stops and the opponent no longer answers on the hidden board.
             string board = Play.Board();
@@ -178,6 +178,10 @@ public class ScreenTests
         {
             path = play.DataPath;
             play.Save.Coin = 120;
+            // A theme of the shop takes no finger while the shop is not shown.
+            Assert.Equal("Item1 is not on screen", play.Run("click Item1").Trim());
+            Assert.Equal(UI.MainMenu, play.Screen);
+            Assert.Equal(120, play.Save.Coin);
             play.Run("click Shop", "click Item1");
             Assert.Equal(70, play.Save.Coin);
             Assert.Equal("70", Play.Text("Coins"));
