@@ -274,7 +274,6 @@ public static class Scenes
     {
         Board board = Ui<Board>("Board", parent);
         ToggleGroup group = board.gameObject.AddComponent<ToggleGroup>();
-        group.allowSwitchOff = true;
         List<Piece> white = new List<Piece>(), black = new List<Piece>();
         for (int row = 0; row < 8; row++)
         {

@@ -29,16 +29,6 @@ public class OpponentController : MonoBehaviour
         _board = FindObjectOfType<Board>();
     }
 
-    private void Start()
-    {
-
-    }
-
-    private void Update()
-    {
-
-    }
-
     public void StartGame()
     {
         _playing = true;

@@ -21,11 +21,6 @@ public class PlayerController : MonoBehaviour
         _opponentController = FindObjectOfType<OpponentController>();
     }
 
-    private void Start()
-    {
-
-    }
-
     private void Update()
     {
         if (!_playing)

@@ -101,17 +101,6 @@ public class SaveGameController : MonoBehaviour
         string json = JsonSerializer.Serialize(saveGameData, _jsonSerializerOptions);
         saveGameData.HashOfContents = hashOfContents;
 
-        using (SHA256 sha256 = SHA256.Create())
-        {
-            byte[] hash = sha256.ComputeHash(Encoding.UTF8.GetBytes(json));
-            StringBuilder stringBuilder = new StringBuilder(hash.Length * 2);
-
-            for (int i = 0; i < hash.Length; i++)
-            {
-                stringBuilder.Append(hash[i].ToString("x2"));
-            }
-
-            return stringBuilder.ToString();
-        }
+        return Convert.ToHexStringLower(SHA256.HashData(Encoding.UTF8.GetBytes(json)));
     }
 }

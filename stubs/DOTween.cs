@@ -9,7 +9,7 @@ using UnityEngine.UI;
 
 namespace DG.Tweening
 {
-    public enum Ease { Unset, Linear, OutSine, OutQuad, OutCubic, OutBack }
+    public enum Ease { Linear, OutSine, OutQuad, OutCubic, OutBack }
 
     public delegate void TweenCallback();
 
@@ -19,7 +19,7 @@ namespace DG.Tweening
         internal float duration, delay, elapsed;
         internal Ease ease = Ease.OutQuad;
         internal bool unscaled, begun;
-        internal int loops = 1, frame;
+        internal int loops, frame;
         internal TweenCallback onComplete;
         internal abstract void Begin();
         internal abstract void Apply(float t);
@@ -50,7 +50,7 @@ namespace DG.Tweening
             float t = duration <= 0f ? 1f : Math.Min(1f, (elapsed - delay) / duration);
             Apply(t);
             if (t < 1f) return false;
-            if (loops == -1 || --loops > 0)
+            if (loops == -1)
             {
                 elapsed = delay;
                 return false;
@@ -148,10 +148,10 @@ namespace DG.Tweening
         private static Vector3 Lerp(Vector3 a, Vector3 b, float t) => t == 1f ? b : Vector3.LerpUnclamped(a, b, t);
         private static Color Lerp(Color a, Color b, float t) => t == 1f ? b : Color.LerpUnclamped(a, b, t);
 
-        public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration, bool snapping = false) =>
+        public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration) =>
             To(target, duration, () => { Vector3 start = target.localPosition; return t => target.localPosition = Lerp(start, endValue, t); });
 
-        public static Tweener DOLocalMoveX(this Transform target, float endValue, float duration, bool snapping = false) =>
+        public static Tweener DOLocalMoveX(this Transform target, float endValue, float duration) =>
             To(target, duration, () => { float start = target.localPosition.x; return t => target.localPosition = new Vector3(Lerp(start, endValue, t), target.localPosition.y, target.localPosition.z); });
 
         public static Tweener DOScale(this Transform target, Vector3 endValue, float duration) =>
@@ -162,7 +162,7 @@ namespace DG.Tweening
         public static Tweener DOAnchorPos(this RectTransform target, Vector2 endValue, float duration, bool snapping = false) =>
             To(target, duration, () => { Vector3 start = target.anchoredPosition; return t => target.anchoredPosition = Lerp(start, endValue, t); });
 
-        public static Tweener DOAnchorPos3D(this RectTransform target, Vector3 endValue, float duration, bool snapping = false) =>
+        public static Tweener DOAnchorPos3D(this RectTransform target, Vector3 endValue, float duration) =>
             To(target, duration, () => { Vector3 start = target.anchoredPosition3D; return t => target.anchoredPosition3D = Lerp(start, endValue, t); });
 
         public static Tweener DOColor(this Graphic target, Color endValue, float duration) =>
@@ -171,7 +171,7 @@ namespace DG.Tweening
         public static Tweener DOFade(this Graphic target, float endValue, float duration) =>
             To(target, duration, () => { float start = target.color.a; return t => target.color = new Color(target.color.r, target.color.g, target.color.b, Lerp(start, endValue, t)); });
 
-        public static Tweener DOShakePosition(this Camera target, float duration, float strength = 3f, int vibrato = 10, float randomness = 90f, bool fadeOut = true)
+        public static Tweener DOShakePosition(this Camera target, float duration, float strength = 3f, int vibrato = 10, float randomness = 90f)
         {
             Tweener tweener = To(target, duration, () =>
             {

@@ -68,21 +68,16 @@ namespace UnityEngine
                     load.isDone = true;
                 }
             }
-            foreach (Object o in _toDestroy.ToList())
-            {
-                if (o is GameObject go) Remove(go);
-                else if (o is Component c) RemoveComponent(c);
-            }
+            foreach (Object o in _toDestroy.ToList()) Remove((GameObject)o);
             _toDestroy.Clear();
             Input.pressed = KeyCode.None;
         }
 
+        // A prefab (one object, no children): kept out of the scene and its loop.
         public static void Asset(GameObject go)
         {
-            go.asset = true;
             objects.Remove(go);
             foreach (Component c in go.components) _behaviours.Remove(c as Behaviour);
-            foreach (Transform child in go.transform.children) Asset(child.gameObject);
         }
 
         public static void Reset()
@@ -101,9 +96,6 @@ namespace UnityEngine
             Application.platform = RuntimePlatform.Android;
             Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
             AudioListener.volume = 1f;
-            foreach (Type type in AppDomain.CurrentDomain.GetAssemblies().Where(a => a.GetReferencedAssemblies().Any(r => r.Name == typeof(Engine).Assembly.GetName().Name)).SelectMany(Types).Where(typeof(Component).IsAssignableFrom))
-                foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-                    if (typeof(Object).IsAssignableFrom(field.FieldType) && !field.IsInitOnly && !field.IsLiteral) field.SetValue(null, null);
         }
 
         public static void Set(object target, string field, object value)
@@ -121,40 +113,44 @@ namespace UnityEngine
         internal static void Added(Component component)
         {
             if (!(component is Behaviour behaviour)) return;
-            if (!component.gameObject.asset) _behaviours.Add(behaviour);
-            if (!_building && !component.gameObject.asset) Wake(behaviour);
+            _behaviours.Add(behaviour);
+            if (!_building) Wake(behaviour);
         }
 
         internal static void ActiveChanged(GameObject go, bool active)
         {
-            if (_building || go.asset) return;
+            if (_building || !active) return;
             foreach (Behaviour b in Hierarchy(go).SelectMany(o => o.components).OfType<Behaviour>().ToList())
             {
-                if (!active) _coroutines.RemoveAll(c => c.owner == b);
-                else if (!b.awoken) Wake(b);
+                if (!b.awoken) Wake(b);
                 else if (b.enabled && b.gameObject.activeInHierarchy) Call(b, "OnEnable");
             }
         }
 
         internal static IEnumerable<T> Find<T>() where T : Object =>
-            objects.Where(o => !o.destroyed && o.activeInHierarchy).SelectMany(o => o.components).Where(c => !c.destroyed).OfType<T>();
+            objects.Where(o => !o.destroyed && o.activeInHierarchy).SelectMany(o => o.components).OfType<T>();
 
         internal static void DestroyLater(Object obj)
         {
             if (obj != null) _toDestroy.Add(obj);
         }
 
+        // A copy of a prefab: its components as they are, then woken.
         internal static GameObject Clone(GameObject original)
         {
-            Dictionary<Object, Object> map = new Dictionary<Object, Object>();
-            GameObject clone = CloneTree(original, map);
-            foreach (Component c in map.Values.OfType<Component>())
-                for (Type type = c.GetType(); type != typeof(Component); type = type.BaseType)
-                    foreach (FieldInfo field in type.GetFields(Members))
-                        if (field.GetValue(c) is Object value && map.TryGetValue(value, out Object mapped)) field.SetValue(c, mapped);
-            if (!_building)
-                foreach (Behaviour b in map.Values.OfType<Behaviour>().ToList()) Wake(b);
-            return clone;
+            GameObject go = new GameObject(original.name + "(Clone)", typeof(RectTransform));
+            foreach (Component c in original.components.Skip(1))
+            {
+                Component copy = (Component)c.CloneRaw();
+                copy.gameObject = go;
+                go.components.Add(copy);
+            }
+            foreach (Behaviour b in go.components.OfType<Behaviour>().ToList())
+            {
+                _behaviours.Add(b);
+                Wake(b);
+            }
+            return go;
         }
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
@@ -163,29 +159,6 @@ namespace UnityEngine
             _coroutines.Add(coroutine);
             Step(coroutine);
             return coroutine;
-        }
-
-        private static GameObject CloneTree(GameObject original, Dictionary<Object, Object> map)
-        {
-            GameObject go = new GameObject(original.name + "(Clone)", original.transform is RectTransform ? new[] { typeof(RectTransform) } : Type.EmptyTypes);
-            go.SetActive(original.activeSelf);
-            go.transform.localPosition = original.transform.localPosition;
-            go.transform.localScale = original.transform.localScale;
-            if (go.transform is RectTransform rect) rect.sizeDelta = ((RectTransform)original.transform).sizeDelta;
-            map[original] = go;
-            map[original.transform] = go.transform;
-            foreach (Component c in original.components.Skip(1))
-            {
-                Component copy = (Component)c.CloneRaw();
-                copy.gameObject = go;
-                if (copy is Behaviour b) b.awoken = b.started = false;
-                go.components.Add(copy);
-                _behaviours.Add(copy as Behaviour);
-                map[c] = copy;
-            }
-            _behaviours.RemoveAll(b => b == null);
-            foreach (Transform child in original.transform.children.ToList()) CloneTree(child.gameObject, map).transform.SetParent(go.transform, false);
-            return go;
         }
 
         private static void Wake(Behaviour b)
@@ -237,11 +210,11 @@ namespace UnityEngine
             else c.done = true;
         }
 
-        private static bool Live(Behaviour b) => !b.destroyed && b.enabled && b.gameObject.activeInHierarchy && !b.gameObject.asset;
+        private static bool Live(Behaviour b) => !b.destroyed && b.enabled && b.gameObject.activeInHierarchy;
 
         private static void Call(Behaviour b, string method)
         {
-            for (Type type = b.GetType(); type != typeof(Behaviour) && type != null; type = type.BaseType)
+            for (Type type = b.GetType(); type != typeof(Behaviour); type = type.BaseType)
             {
                 MethodInfo info = type.GetMethod(method, Members, null, Type.EmptyTypes, null);
                 if (info == null) continue;
@@ -275,11 +248,5 @@ namespace UnityEngine
             new[] { go }.Concat(go.transform.children.ToList().SelectMany(t => Hierarchy(t.gameObject)));
 
         private static GameObject Root(GameObject go) => go.transform.parent == null ? go : Root(go.transform.parent.gameObject);
-
-        private static IEnumerable<Type> Types(Assembly assembly)
-        {
-            try { return assembly.GetTypes(); }
-            catch (ReflectionTypeLoadException e) { return e.Types.Where(t => t != null); }
-        }
     }
 }

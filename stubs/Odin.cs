@@ -4,7 +4,7 @@ using System;
 
 namespace Sirenix.OdinInspector
 {
-    public enum ButtonSizes { Small, Medium, Large }
+    public enum ButtonSizes { Small }
 
     public sealed class ButtonAttribute : Attribute
     {

@@ -61,7 +61,7 @@ namespace UnityEngine.UI
 {
     public class Graphic : UIBehaviour
     {
-        public virtual Color color { get; set; } = Color.white;
+        public Color color { get; set; } = Color.white;
     }
 
     public class MaskableGraphic : Graphic { }
@@ -75,13 +75,12 @@ namespace UnityEngine.UI
     public struct ColorBlock
     {
         public Color normalColor, highlightedColor, pressedColor, disabledColor;
-        public static ColorBlock defaultColorBlock => new ColorBlock { normalColor = Color.white, highlightedColor = Color.white, pressedColor = Color.white, disabledColor = Color.white };
     }
 
     public class Selectable : UIBehaviour
     {
         public bool interactable = true;
-        public ColorBlock colors = ColorBlock.defaultColorBlock;
+        public ColorBlock colors;
     }
 
     public class Button : Selectable
@@ -92,7 +91,6 @@ namespace UnityEngine.UI
     public class ToggleGroup : UIBehaviour
     {
         internal readonly List<Toggle> toggles = new List<Toggle>();
-        public bool allowSwitchOff;
     }
 
     public class Toggle : Selectable
@@ -121,11 +119,8 @@ namespace UnityEngine.UI
         {
             if (_isOn == value) return;
             _isOn = value;
-            if (_group != null && (value || !_group.allowSwitchOff && !_group.toggles.Any(t => t._isOn)))
-            {
-                _isOn = true;
+            if (value && _group != null)
                 foreach (Toggle other in _group.toggles.Where(t => t != this).ToList()) other.Set(false, notify);
-            }
             if (notify) onValueChanged.Invoke(_isOn);
         }
     }
@@ -133,7 +128,6 @@ namespace UnityEngine.UI
     public class Slider : Selectable
     {
         private float _value;
-        public float minValue, maxValue = 1f;
         public UnityEvent<float> onValueChanged = new UnityEvent<float>();
 
         public float value
@@ -141,10 +135,9 @@ namespace UnityEngine.UI
             get => _value;
             set
             {
-                float clamped = System.Math.Clamp(value, minValue, maxValue);
-                if (_value == clamped) return;
-                _value = clamped;
-                onValueChanged.Invoke(clamped);
+                if (_value == value) return;
+                _value = value;
+                onValueChanged.Invoke(value);
             }
         }
     }

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Reflection;
 using System.Text;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -43,7 +42,10 @@ public sealed class Play : IDisposable
     }
 
     /// <summary>Play from the main menu, past the first play's tutorial and the countdown.</summary>
-    public void StartRound() => Run("click Play", "click TutorialOK", "wait 3.5");
+    public string StartRound() => Run("click Play", "click TutorialOK", "wait 3.5");
+
+    /// <summary>Play again from game over, past the countdown.</summary>
+    public string PlayAgain() => Run("click PlayAgain", "wait 3.5");
 
     public static T Get<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectOfType<T>();
     public static T Named<T>(string name) => Engine.Objects.First(o => o.name == name).GetComponent<T>();

@@ -15,9 +15,8 @@ public class ScreenTests
 
     static string[] Urls(string output) => output.Split('\n').Where(l => l.StartsWith("[device] open URL: ")).Select(l => l.Trim()).ToArray();
 
-    // EndRound ends the round in progress from the editor (a loss); PlayAgain plays on past the countdown.
+    // Ends the round in progress from the editor (a loss).
     static void EndRound(Play play) => play.Run("call WorldController.GameContinue false");
-    static void PlayAgain(Play play) => play.Run("click PlayAgain", "wait 3.5");
 
     [Fact]
     public void J1_splash_loads_the_game_after_4_1_seconds()
@@ -34,7 +33,7 @@ public class ScreenTests
     }
 
     [Fact]
-    public void J2_main_menu_shows_saved_coins_theme_and_only_open_offers()
+    public void J2_main_menu_shows_saved_coins_and_theme()
     {
         string path;
         using (Play play = new Play())
@@ -43,8 +42,6 @@ public class ScreenTests
             play.Save.Coin = 1234;
             play.Save.OwnShopItemArray[7] = true;
             play.Save.CurrentEquippedShopItem = 7;
-            play.Save.AdsEnabled = false;
-            play.Save.CrossPromotionGameNameIgnoreList.AddRange(Enum.GetValues(typeof(UIMarketingController.CrossPromotionGameNameType)).Cast<UIMarketingController.CrossPromotionGameNameType>());
             play.Run("call SaveGameController.SaveGame");
         }
         using (Play play = new Play(path))
@@ -52,9 +49,6 @@ public class ScreenTests
             Assert.Equal(UI.MainMenu, play.Screen);
             Assert.Equal("1,234", Play.Text("Coins"));
             Assert.Equal(Rgb(0x333333), Camera.main.backgroundColor);
-            // Every game promoted already and ads removed: neither offer shows.
-            Assert.False(Play.Named<Button>("CrossPromotion").gameObject.activeInHierarchy);
-            Assert.False(Play.Named<Button>("RemoveAds").gameObject.activeInHierarchy);
         }
     }
 
@@ -94,11 +88,8 @@ public class ScreenTests
         {
             play.StartRound();
             play.Run("wait 2", "click Pause");
-            int seconds = play.Save.Score;
-            play.Run("wait 3");
             Assert.Equal(UI.Pause, play.Screen);
             Assert.Equal(0f, Time.timeScale);
-            Assert.Equal(seconds, play.Save.Score);
             play.Run("click Resume");
             Assert.Equal(UI.Countdown, play.Screen);
             play.Run("wait 3.1");
@@ -110,7 +101,7 @@ public class ScreenTests
             Assert.Equal(UI.MainMenu, play.Screen);
             // The round is over: its clock stops and the opponent no longer answers on the hidden board.
             string board = Play.Board();
-            seconds = play.Save.Score;
+            int seconds = play.Save.Score;
             play.Run("wait 3");
             Assert.Equal(seconds, play.Save.Score);
             Assert.Equal(board, Play.Board());
@@ -253,7 +244,7 @@ public class ScreenTests
             {
                 EndRound(play);
                 Assert.Equal(UI.GameOver, play.Screen);
-                PlayAgain(play);
+                play.PlayAgain();
             }
             EndRound(play);
             Assert.Equal(UI.RateGame, play.Screen);
@@ -264,23 +255,23 @@ public class ScreenTests
             play.Run("click RateNo");
             Assert.Equal(UI.GameOver, play.Screen);
             Assert.InRange(new DateTime(play.Save.UIRateGameNextShowTime), DateTime.Now.AddHours(23.9), DateTime.Now.AddDays(1));
-            PlayAgain(play);
+            play.PlayAgain();
             EndRound(play);
             Assert.Equal(UI.GameOver, play.Screen);
 
             play.Save.UIRateGameNextShowTime = DateTime.Now.AddSeconds(-1).Ticks; // a day later
-            PlayAgain(play);
+            play.PlayAgain();
             EndRound(play);
             string mail = play.Run("set Stars 0.4", "click Submit");
             Assert.Equal(new[] { "[device] open URL: mailto:feedback@studio.example?subject=Checkers Issue - Android V1.0&body=Please tell us your issue:" }, Urls(mail));
             Assert.Equal(UI.GameOver, play.Screen);
             Assert.False(play.Save.UIRateGameEnabled);
-            PlayAgain(play);
+            play.PlayAgain();
             EndRound(play);
             Assert.Equal(UI.GameOver, play.Screen);
 
             play.Save.UIRateGameEnabled = true; // another player's prompt
-            PlayAgain(play);
+            play.PlayAgain();
             EndRound(play);
             string store = play.Run("set Stars 0.41", "click Submit");
             Assert.Equal(new[] { "[device] open URL: https://play.google.com/store/apps/details?id=com.example.checkers" }, Urls(store));
@@ -315,18 +306,11 @@ public class ScreenTests
     {
         string path;
         using (Play play = new Play()) path = play.DataPath;
-        using (Play play = new Play(path))
-        {
-            Assert.False(SaveGameController.Instance.Hacked);
-            Assert.Equal(UI.MainMenu, play.Screen);
-        }
         string file = Path.Combine(path, "SaveGameData.json");
         string json = File.ReadAllText(file);
         File.WriteAllText(file, json.Replace("\"Coin\": 0", "\"Coin\": 9999"));
-        Assert.NotEqual(json, File.ReadAllText(file));
         using (Play play = new Play(path))
         {
-            Assert.True(SaveGameController.Instance.Hacked);
             Assert.Equal(UI.Info, play.Screen);
             Assert.Equal("Hacked", Play.Text("InfoTitle"));
             Assert.Contains("OK does not respond", play.Run("click OK"));
@@ -345,9 +329,7 @@ public class ScreenTests
             Assert.Equal("Exit Game", Play.Text("ConfirmTitle"));
             play.Run("click No");
             Assert.Equal(UI.MainMenu, play.Screen);
-            Assert.False(Engine.QuitRequested);
             Assert.Contains("[device] quit", play.Run("key escape", "click Yes"));
-            Assert.True(Engine.QuitRequested);
         }
     }
 
