@@ -128,8 +128,8 @@ public class AudioController : MonoBehaviour
 
     public bool IsBackgroundMusicPlaying()
     {
-        // This reports the extra source created in Awake, which PlayMusic never uses.
-        return _backgroundMusicAudioSource.isPlaying ? true : false;
+        // PlayMusic plays on the per-track sources, so any of them playing counts.
+        return _backgroundMusicAudioSourceList.Exists(audioSource => audioSource.isPlaying) ? true : false;
     }
 
     private void PlayMusic(AudioClip playAudioClip, int audioSourceIndex)

@@ -6,7 +6,7 @@ public class GameObjectDisabledNotOnUWP : MonoBehaviour
 
     void Awake()
     {
-        gameObject.SetActive(false);
+        gameObject.SetActive(Application.platform == RuntimePlatform.WSAPlayerARM || Application.platform == RuntimePlatform.WSAPlayerX64 || Application.platform == RuntimePlatform.WSAPlayerX86);
     }
     void Start()
     {
@@ -14,8 +14,8 @@ public class GameObjectDisabledNotOnUWP : MonoBehaviour
 
     void OnEnable()
     {
-        // Any later re-activation is undone at once, keeping the object hidden.
-        gameObject.SetActive(false);
+        // Off UWP, any later re-activation is undone at once, keeping the object hidden.
+        gameObject.SetActive(Application.platform == RuntimePlatform.WSAPlayerARM || Application.platform == RuntimePlatform.WSAPlayerX64 || Application.platform == RuntimePlatform.WSAPlayerX86);
     }
 
 }

@@ -5,11 +5,11 @@ public class GameObjectDisabledOnUWP : MonoBehaviour
 {
     #region Common Methods
     /// <summary>
-    /// Sets the object active on wake and enable, on every platform.
+    /// Hides the object on wake and enable on UWP players, and leaves it active elsewhere.
     /// </summary>
     private void Awake()
     {
-        gameObject.SetActive(true);
+        gameObject.SetActive(!(Application.platform == RuntimePlatform.WSAPlayerARM || Application.platform == RuntimePlatform.WSAPlayerX64 || Application.platform == RuntimePlatform.WSAPlayerX86));
     }
 
     private void Start()
@@ -19,7 +19,7 @@ public class GameObjectDisabledOnUWP : MonoBehaviour
 
     private void OnEnable()
     {
-        gameObject.SetActive(true);
+        gameObject.SetActive(!(Application.platform == RuntimePlatform.WSAPlayerARM || Application.platform == RuntimePlatform.WSAPlayerX64 || Application.platform == RuntimePlatform.WSAPlayerX86));
     }
     #endregion
 }

@@ -140,7 +140,7 @@ public class PoolController : SerializedMonoBehaviour
         // Activated before reparenting, so the object leaves the container and is no longer handed
         // out.
         displayObject.SetActive(true);
-        displayRectTransform.SetParent(parentTransform);
+        displayRectTransform.SetParent(parentTransform, false);
 
         Vector2 viewportPosition = Camera.main.WorldToViewportPoint(targetPosition);
 

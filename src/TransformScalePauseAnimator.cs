@@ -32,7 +32,7 @@ public class TransformScalePauseAnimator : MonoBehaviour
     {
         Sequence sequence = DOTween.Sequence();
 
-        sequence.Append(transform.DOScale(_animationScale, _duration))
+        sequence.Append(transform.DOScale(new Vector3(_animationScale.x, _animationScale.y, _sourceScale.z), _duration))
         .SetEase(_ease)
         .SetUpdate(true);
 

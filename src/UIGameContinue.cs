@@ -45,9 +45,9 @@ public class UIGameContinue : MonoBehaviour
         }
 
         // Unscaled time, so the countdown keeps running while PauseGame has the game paused.
-        _timer -= Time.unscaledDeltaTime;
-        // Once the timer goes negative nothing further happens here; the thresholds below are what
-        // close the screen.
+        // The timer stops at zero, so even a long frame reaches the thresholds below that close the
+        // screen.
+        _timer = Mathf.Max(_timer - Time.unscaledDeltaTime, 0f);
         if (_timer >= 0f)
         {
             if (_countUp)
@@ -56,8 +56,7 @@ public class UIGameContinue : MonoBehaviour
                 // 2.5/5 = 0.5.
                 _amount = 1f - _timer / _maxTime;
                 SetProgressBarAmount(_amount);
-                // Hides just short of full so the close fires before the timer crosses zero and
-                // stops updating.
+                // Hides just short of full.
                 if (_amount >= 0.992f)
                 {
                     _uiController.UIHide();

@@ -97,7 +97,10 @@ public class UITutorial : MonoBehaviour
     public void DisplayTutorial()
     {
         if(_tutorialEnabled == false)
+        {
+            _uiCountdown.CountdownGamePlay();
             return;
+        }
 
         if(_displayType == DisplayType.FirstLaunch)
         {

@@ -79,6 +79,12 @@ public class ScreenTests
             play.Run("wait 3.1");
             Assert.Equal(UI.Game, play.Screen);
         }
+        using (Play play = new Play())
+        {
+            Engine.Set(Play.Get<UITutorial>(), "_tutorialEnabled", false);
+            play.Run("click Play");
+            Assert.Equal(UI.Countdown, play.Screen);
+        }
     }
 
     [Fact]

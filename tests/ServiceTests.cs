@@ -170,6 +170,12 @@ public class ServiceTests
             // The next round offers its continue again.
             play.Run("click PlayAgain", "wait 3.5", "call UIController.UIGameContinue");
             Assert.Equal(UIController.UIType.GameContinue, play.Screen);
+
+            // A long frame near the end still closes it: game over, under the fifth play's rate prompt.
+            play.Run("wait 4.9");
+            Engine.Frame(0.2f);
+            play.Run("wait 0.1");
+            Assert.Equal(UIController.UIType.RateGame, play.Screen);
         }
     }
 
@@ -183,6 +189,7 @@ public class ServiceTests
             Assert.True(music.loop && music.ignoreListenerVolume);
             play.Run("wait 61");
             Assert.True(music.isPlaying);
+            Assert.Equal("True", play.Run("call AudioController.IsBackgroundMusicPlaying").Trim());
 
             // Besides the music: one spare source from Awake and at most 10 effect channels.
             for (int i = 0; i < 12; i++) play.Run("call AudioController.PlaySoundEffect Move");
@@ -387,6 +394,13 @@ public class ServiceTests
             Assert.False(Go("NotOnUWP").activeSelf);
             Go("NotOnUWP").SetActive(true);
             Assert.False(Go("NotOnUWP").activeSelf);
+        }
+        using (Play play = new Play(null, false))
+        {
+            Application.platform = RuntimePlatform.WSAPlayerX64;
+            play.Run("wait 4.2");
+            Assert.False(Go("OnUWP").activeSelf);
+            Assert.True(Go("NotOnUWP").activeSelf);
         }
     }
 
