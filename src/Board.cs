@@ -419,15 +419,15 @@ public class Board : MonoBehaviour
 	}
 
 
-	private void CheckIfToggled(bool value, BoardPiece current, BoardPiece boardPiece1, BoardPiece boardPiece2, BoardPiece boardPiece3, BoardPiece boardPiece4, ColorBlock colorBlock)
+	private void CheckIfToggled(bool value, BoardPiece current, BoardPiece boardPieceUpRight, BoardPiece boardPieceUpLeft, BoardPiece boardPieceDownRight, BoardPiece boardPieceDownLeft, ColorBlock colorBlock)
 	{
 		if (value) //If it's the player's turn and they toggled
 		{
-			ChangeToggleColor(true, current, boardPiece1, boardPiece2, boardPiece3, boardPiece4, colorBlock);
+			ChangeToggleColor(true, current, boardPieceUpRight, boardPieceUpLeft, boardPieceDownRight, boardPieceDownLeft, colorBlock);
 		}
 		else
 		{
-			ChangeToggleColor(false, current, boardPiece1, boardPiece2, boardPiece3, boardPiece4, colorBlock);
+			ChangeToggleColor(false, current, boardPieceUpRight, boardPieceUpLeft, boardPieceDownRight, boardPieceDownLeft, colorBlock);
 		}
 	}
 
@@ -458,10 +458,10 @@ public class Board : MonoBehaviour
 
 		BoardPiece _getBoardPieceUpRight = null;
 		BoardPiece _getBoardPieceUpLeft = null;
-		BoardPiece _getDBoardPieceDownRight = null;
+		BoardPiece _getBoardPieceDownRight = null;
 		BoardPiece _getBoardPieceDownLeft = null;
 
-		BoardPiece _finalBoardPieceUp = null;
+		BoardPiece _finalBoardPiece = null;
 
 		//count offset
 		int _xNeg = 0;
@@ -480,7 +480,7 @@ public class Board : MonoBehaviour
 		//If the board position down and to the right is available
 		if (j + 1 < 8 && i - 1 > -1)
 		{
-			_getDBoardPieceDownRight = _boardArray[i - 1, j + 1];
+			_getBoardPieceDownRight = _boardArray[i - 1, j + 1];
 		}
 		//If the board position down and to the left is available
 		if (j - 1 > -1 && i - 1 > -1)
@@ -502,11 +502,11 @@ public class Board : MonoBehaviour
 			colorBlock.highlightedColor = Color.red;
 			colorBlock.pressedColor = Color.red;
 			_pieceToTake = true;
-			_finalBoardPieceUp = _boardArray[i + 2, j + 2]; //Where the piece will end up
+			_finalBoardPiece = _boardArray[i + 2, j + 2]; //Where the piece will end up
 
 
 			_getBoardPieceUpRight.Toggle().colors = colorBlock;
-			_finalBoardPieceUp.Toggle().colors = colorBlock;
+			_finalBoardPiece.Toggle().colors = colorBlock;
 
 			if (arrayIndex != -1)
 			{
@@ -523,15 +523,15 @@ public class Board : MonoBehaviour
 			colorBlock.highlightedColor = Color.blue;
 			colorBlock.pressedColor = Color.blue;
 
-			_returnValNormal[1] = _finalBoardPieceUp; //The final destination
-			_finalBoardPieceUp.ChangeCanMove(true);
+			_returnValNormal[1] = _finalBoardPiece; //The final destination
+			_finalBoardPiece.ChangeCanMove(true);
 
 			pieceLocation.Toggle().colors = colorBlock;
 			// _arrayCounter keeps the landing squares in _tempFarAway at the same index as their
 			// capture slot in _returnValArray. SelectToJump relies on this pairing.
-			_tempFarAway[_arrayCounter] = _finalBoardPieceUp;
+			_tempFarAway[_arrayCounter] = _finalBoardPiece;
 			_returnValArray[_arrayCounter][0] = _getBoardPieceUpRight;
-			_returnValArray[_arrayCounter][1] = _finalBoardPieceUp;
+			_returnValArray[_arrayCounter][1] = _finalBoardPiece;
 			_returnValArray[_arrayCounter][2] = null;
 			_arrayCounter++;
 		}
@@ -543,9 +543,9 @@ public class Board : MonoBehaviour
 			colorBlock.highlightedColor = Color.red;
 			colorBlock.pressedColor = Color.red;
 			_pieceToTake = true;
-			_finalBoardPieceUp = _boardArray[i + 2, j - 2]; //Where the piece will end up
+			_finalBoardPiece = _boardArray[i + 2, j - 2]; //Where the piece will end up
 			_getBoardPieceUpLeft.Toggle().colors = colorBlock;
-			_finalBoardPieceUp.Toggle().colors = colorBlock;
+			_finalBoardPiece.Toggle().colors = colorBlock;
 
 			if (arrayIndex != -1)
 			{
@@ -563,26 +563,26 @@ public class Board : MonoBehaviour
 			colorBlock.highlightedColor = Color.blue;
 			colorBlock.pressedColor = Color.blue;
 
-			_returnValNormal[1] = _finalBoardPieceUp; //The final destination
-			_finalBoardPieceUp.ChangeCanMove(true);
+			_returnValNormal[1] = _finalBoardPiece; //The final destination
+			_finalBoardPiece.ChangeCanMove(true);
 
 			pieceLocation.Toggle().colors = colorBlock;
-			_tempFarAway[_arrayCounter] = _finalBoardPieceUp;
+			_tempFarAway[_arrayCounter] = _finalBoardPiece;
 			_returnValArray[_arrayCounter][0] = _getBoardPieceUpLeft;
-			_returnValArray[_arrayCounter][1] = _finalBoardPieceUp;
+			_returnValArray[_arrayCounter][1] = _finalBoardPiece;
 			_returnValArray[_arrayCounter][2] = null;
 			_arrayCounter++;
 		}
 		//If it is a piece on the down row
-		if (_getDBoardPieceDownRight != null && _getDBoardPieceDownRight.Type() == BoardPiece.BoardType.Black && pieceLocation.King && i - 2 > -1 && j + 2 < 8 && _boardArray[i - 2, j + 2].Type() == BoardPiece.BoardType.Empty) //If it is a black piece
+		if (_getBoardPieceDownRight != null && _getBoardPieceDownRight.Type() == BoardPiece.BoardType.Black && pieceLocation.King && i - 2 > -1 && j + 2 < 8 && _boardArray[i - 2, j + 2].Type() == BoardPiece.BoardType.Empty) //If it is a black piece
 		{
 			colorBlock.normalColor = Color.red;
 			colorBlock.highlightedColor = Color.red;
 			colorBlock.pressedColor = Color.red;
 			_pieceToTake = true;
-			_finalBoardPieceUp = _boardArray[i - 2, j + 2]; //Where the piece will end up
-			_getDBoardPieceDownRight.Toggle().colors = colorBlock;
-			_finalBoardPieceUp.Toggle().colors = colorBlock;
+			_finalBoardPiece = _boardArray[i - 2, j + 2]; //Where the piece will end up
+			_getBoardPieceDownRight.Toggle().colors = colorBlock;
+			_finalBoardPiece.Toggle().colors = colorBlock;
 
 			if (arrayIndex != -1)
 			{
@@ -592,7 +592,7 @@ public class Board : MonoBehaviour
 
 			_xNeg =-2;
 			_yNeg = 2;
-			_returnValNormal[0] = _getDBoardPieceDownRight;
+			_returnValNormal[0] = _getBoardPieceDownRight;
 			arrayIndex += 2;
 			_firstTimeArray = false;
 
@@ -600,13 +600,13 @@ public class Board : MonoBehaviour
 			colorBlock.highlightedColor = Color.blue;
 			colorBlock.pressedColor = Color.blue;
 
-			_returnValNormal[1] = _finalBoardPieceUp; //The final destination
-			_finalBoardPieceUp.ChangeCanMove(true);
+			_returnValNormal[1] = _finalBoardPiece; //The final destination
+			_finalBoardPiece.ChangeCanMove(true);
 
 			pieceLocation.Toggle().colors = colorBlock;
-			_tempFarAway[_arrayCounter] = _finalBoardPieceUp;
-			_returnValArray[_arrayCounter][0] = _getDBoardPieceDownRight;
-			_returnValArray[_arrayCounter][1] = _finalBoardPieceUp;
+			_tempFarAway[_arrayCounter] = _finalBoardPiece;
+			_returnValArray[_arrayCounter][0] = _getBoardPieceDownRight;
+			_returnValArray[_arrayCounter][1] = _finalBoardPiece;
 			_returnValArray[_arrayCounter][2] = null;
 			_arrayCounter++;
 		}
@@ -617,9 +617,9 @@ public class Board : MonoBehaviour
 			colorBlock.highlightedColor = Color.red;
 			colorBlock.pressedColor = Color.red;
 			_pieceToTake = true;
-			_finalBoardPieceUp = _boardArray[i - 2, j - 2]; //Where the piece will end up
+			_finalBoardPiece = _boardArray[i - 2, j - 2]; //Where the piece will end up
 			_getBoardPieceDownLeft.Toggle().colors = colorBlock;
-			_finalBoardPieceUp.Toggle().colors = colorBlock;
+			_finalBoardPiece.Toggle().colors = colorBlock;
 
 			if (arrayIndex != -1)
 			{
@@ -637,15 +637,15 @@ public class Board : MonoBehaviour
 			colorBlock.pressedColor = Color.blue;
 
 
-			_finalBoardPieceUp.ChangeCanMove(true);
+			_finalBoardPiece.ChangeCanMove(true);
 
 			pieceLocation.Toggle().colors = colorBlock;
 
 
 
-			_tempFarAway[_arrayCounter] = _finalBoardPieceUp;
+			_tempFarAway[_arrayCounter] = _finalBoardPiece;
 			_returnValArray[_arrayCounter][0] = _getBoardPieceDownLeft;
-			_returnValArray[_arrayCounter][1] = _finalBoardPieceUp;
+			_returnValArray[_arrayCounter][1] = _finalBoardPiece;
 			_returnValArray[_arrayCounter][2] = null;
 			_arrayCounter++;
 		}
