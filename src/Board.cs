@@ -272,26 +272,14 @@ public class Board : MonoBehaviour
 
 	public void DisplayGameGridViaDebug(BoardPiece[,] b)
 	{
-		for (int i = 7; i > -1; i--)
-		{
-			int _tempNumber = i;
-		}
 	}
 
 	public void AlternativeDisplayGameGridViaDebug(BoardPiece[,] b)
 	{
-		for (int i = 7; i > -1; i--)
-		{
-			int _tempNumber = i;
-		}
 	}
 
 	public void DisplayKingViaDebug(BoardPiece[,] b)
 	{
-		for (int i = 7; i > -1; i--)
-		{
-			int _tempNumber = i;
-		}
 	}
 
 	//Only move to a position on the board if an open position is available, and if not leave the pieces on the board
@@ -374,8 +362,7 @@ public class Board : MonoBehaviour
 								}
 							}
 
-							BoardPiece[] _tempReturnArray = new BoardPiece[12];
-							_tempReturnArray = JumpAvailable(i, j, -1, _current, null, _tempColorBlockChange, false);
+							JumpAvailable(i, j, -1, _current, null, _tempColorBlockChange, false);
 
 							_lastToJump = _current;
 
@@ -436,15 +423,11 @@ public class Board : MonoBehaviour
 	//Check if there is a jump from the given position, mark the pieces that can be taken and the destinations to move to
 	private BoardPiece[] JumpAvailable(int i, int j, int arrayIndex, BoardPiece pieceLocation, BoardPiece previousLocation, ColorBlock colorBlock, bool fromJump)
 	{
-		BoardPiece[] _returnValNormal = new BoardPiece[3];
-
 		BoardPiece[][] _returnValArray = new BoardPiece[4][];
 		_returnValArray[0] = new BoardPiece[3];
 		_returnValArray[1] = new BoardPiece[3];
 		_returnValArray[2] = new BoardPiece[3];
 		_returnValArray[3] = new BoardPiece[3];
-
-		_returnValNormal[2] = null;
 
 		BoardPiece[] _tempFarAway = new BoardPiece[4];
 		_tempFarAway[0] = null;
@@ -453,7 +436,6 @@ public class Board : MonoBehaviour
 		_tempFarAway[3] = null;
 
 		int _arrayCounter = 0;
-		bool _firstTimeArray = true;
 
 
 		BoardPiece _getBoardPieceUpRight = null;
@@ -462,10 +444,6 @@ public class Board : MonoBehaviour
 		BoardPiece _getBoardPieceDownLeft = null;
 
 		BoardPiece _finalBoardPiece = null;
-
-		//count offset
-		int _xNeg = 0;
-		int _yNeg = 0;
 
 		//If the board position up and to the right is available
 		if (j + 1 < 8 && i + 1 < 8)
@@ -508,22 +486,12 @@ public class Board : MonoBehaviour
 			_getBoardPieceUpRight.Toggle().colors = colorBlock;
 			_finalBoardPiece.Toggle().colors = colorBlock;
 
-			if (arrayIndex != -1)
-			{
-				BoardPiece _oldLocationUp = _boardArray[i, j];
-			}
-
-			_returnValNormal[0] = _getBoardPieceUpRight;
-			_xNeg = 2;
-			_yNeg = 2;
 			arrayIndex += 2;
-			_firstTimeArray = false;
 
 			colorBlock.normalColor = Color.blue;
 			colorBlock.highlightedColor = Color.blue;
 			colorBlock.pressedColor = Color.blue;
 
-			_returnValNormal[1] = _finalBoardPiece; //The final destination
 			_finalBoardPiece.ChangeCanMove(true);
 
 			pieceLocation.Toggle().colors = colorBlock;
@@ -547,23 +515,13 @@ public class Board : MonoBehaviour
 			_getBoardPieceUpLeft.Toggle().colors = colorBlock;
 			_finalBoardPiece.Toggle().colors = colorBlock;
 
-			if (arrayIndex != -1)
-			{
-				BoardPiece _oldLocationUp = _boardArray[i, j];
-			}
 
-
-			_returnValNormal[0] = _getBoardPieceUpLeft;
-			_xNeg = 2;
-			_yNeg = -2;
 			arrayIndex += 2;
-			_firstTimeArray = false;
 
 			colorBlock.normalColor = Color.blue;
 			colorBlock.highlightedColor = Color.blue;
 			colorBlock.pressedColor = Color.blue;
 
-			_returnValNormal[1] = _finalBoardPiece; //The final destination
 			_finalBoardPiece.ChangeCanMove(true);
 
 			pieceLocation.Toggle().colors = colorBlock;
@@ -584,23 +542,13 @@ public class Board : MonoBehaviour
 			_getBoardPieceDownRight.Toggle().colors = colorBlock;
 			_finalBoardPiece.Toggle().colors = colorBlock;
 
-			if (arrayIndex != -1)
-			{
-				BoardPiece _oldLocationUp = _boardArray[i, j];
-			}
 
-
-			_xNeg =-2;
-			_yNeg = 2;
-			_returnValNormal[0] = _getBoardPieceDownRight;
 			arrayIndex += 2;
-			_firstTimeArray = false;
 
 			colorBlock.normalColor = Color.blue;
 			colorBlock.highlightedColor = Color.blue;
 			colorBlock.pressedColor = Color.blue;
 
-			_returnValNormal[1] = _finalBoardPiece; //The final destination
 			_finalBoardPiece.ChangeCanMove(true);
 
 			pieceLocation.Toggle().colors = colorBlock;
@@ -621,16 +569,8 @@ public class Board : MonoBehaviour
 			_getBoardPieceDownLeft.Toggle().colors = colorBlock;
 			_finalBoardPiece.Toggle().colors = colorBlock;
 
-			if (arrayIndex != -1)
-			{
-				BoardPiece _oldLocationUp = _boardArray[i, j];
-			}
 
-
-			_xNeg = -2;
-			_yNeg = -2;
 			arrayIndex += 2;
-			_firstTimeArray = false;
 
 			colorBlock.normalColor = Color.blue;
 			colorBlock.highlightedColor = Color.blue;
