@@ -391,7 +391,7 @@ public class Board : MonoBehaviour
 	/// This returns the live array, not a copy, so the opponent's changes apply to this board
 	/// directly.
 	/// </summary>
-	public BoardPiece[,] CheckAvailableToMoveEnemy()
+	public BoardPiece[,] BoardArray()
 	{
 		return _boardArray;
 	}

@@ -48,7 +48,7 @@ public class OpponentController : MonoBehaviour
             return;
         }
 
-        BoardPiece[,] squares = _board.CheckAvailableToMoveEnemy();
+        BoardPiece[,] squares = _board.BoardArray();
         // The player may not move while Black's pieces glide.
         ClearToggles(squares);
 
@@ -70,7 +70,7 @@ public class OpponentController : MonoBehaviour
     {
         if (_worldController.Difficulty() == WorldController.DifficultyLevel.Hard)
         {
-            BoardPiece[,] squares = _board.CheckAvailableToMoveEnemy();
+            BoardPiece[,] squares = _board.BoardArray();
             List<BoardMove> best = new List<BoardMove>();
             int fewest = int.MaxValue;
             for (int index = 0; index < moves.Count; index++)
@@ -150,7 +150,7 @@ public class OpponentController : MonoBehaviour
     /// </summary>
     private List<BoardMove> LegalMoves(BoardPiece.BoardType[,] types, bool[,] kings, BoardPiece.BoardType side, BoardPiece onlyPiece)
     {
-        BoardPiece[,] squares = _board.CheckAvailableToMoveEnemy();
+        BoardPiece[,] squares = _board.BoardArray();
         BoardPiece.BoardType other = side == BoardPiece.BoardType.Black ? BoardPiece.BoardType.White : BoardPiece.BoardType.Black;
         int forward = side == BoardPiece.BoardType.Black ? -1 : 1;
 
@@ -250,7 +250,7 @@ public class OpponentController : MonoBehaviour
 
         if (move.capture && !crowned)
         {
-            BoardPiece[,] squares = _board.CheckAvailableToMoveEnemy();
+            BoardPiece[,] squares = _board.BoardArray();
             List<BoardMove> next = LegalMoves(Types(squares), Kings(squares), BoardPiece.BoardType.Black, move.endOfMove);
             if (next.Count > 0)
             {
@@ -268,7 +268,7 @@ public class OpponentController : MonoBehaviour
 
     private void HandTurnToPlayer()
     {
-        BoardPiece[,] squares = _board.CheckAvailableToMoveEnemy();
+        BoardPiece[,] squares = _board.BoardArray();
         ClearToggles(squares);
         for (int row = 0; row < 8; row++)
         {
@@ -298,14 +298,14 @@ public class OpponentController : MonoBehaviour
 
     private void TakeSnapshot()
     {
-        BoardPiece[,] squares = _board.CheckAvailableToMoveEnemy();
+        BoardPiece[,] squares = _board.BoardArray();
         _typeSnapshot = Types(squares);
         _kingSnapshot = Kings(squares);
     }
 
     private bool SameAsSnapshot()
     {
-        BoardPiece[,] squares = _board.CheckAvailableToMoveEnemy();
+        BoardPiece[,] squares = _board.BoardArray();
         for (int row = 0; row < 8; row++)
         {
             for (int col = 0; col < 8; col++)

@@ -63,7 +63,7 @@ public sealed class Play : IDisposable
     /// <summary>The board, row 7 first: w/W a white man/king, b/B a black man/king, . empty.</summary>
     public static string Board()
     {
-        BoardPiece[,] squares = Get<Board>().CheckAvailableToMoveEnemy();
+        BoardPiece[,] squares = Get<Board>().BoardArray();
         StringBuilder rows = new StringBuilder();
         for (int row = 7; row >= 0; row--)
         {
@@ -85,7 +85,7 @@ public sealed class Play : IDisposable
     public static void Arrange(string layout)
     {
         Board board = Get<Board>();
-        BoardPiece[,] squares = board.CheckAvailableToMoveEnemy();
+        BoardPiece[,] squares = board.BoardArray();
         Piece[] pieces = UnityEngine.Object.FindObjectsOfType<Piece>();
         foreach (Piece piece in pieces)
         {
