@@ -129,7 +129,7 @@ public class AudioController : MonoBehaviour
     public bool IsBackgroundMusicPlaying()
     {
         // PlayMusic plays on the per-track sources, so any of them playing counts.
-        return _backgroundMusicAudioSourceList.Exists(audioSource => audioSource.isPlaying) ? true : false;
+        return _backgroundMusicAudioSourceList.Exists(audioSource => audioSource.isPlaying);
     }
 
     private void PlayMusic(AudioClip playAudioClip, int audioSourceIndex)

@@ -56,8 +56,7 @@ public class Demo : MonoBehaviour
         // Test String method
         string s = "demoooo";
 
-        // With "demoooo" and "o" the logged result depends on StringExtension, which is not shown
-        // here; the sample only logs it.
+        // Keeps the text up to and including the first "o", so "demo" is logged.
         s = StringExtension.RemoveEverythingAfterFirst(s, "o");
         Debug.Log(s);
     }

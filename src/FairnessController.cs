@@ -109,20 +109,20 @@ public class FairnessController : MonoBehaviour
         if (maximumConsecutiveGames <= 0)
             return 0;
 
-        float calc = 0;
-        float check = 0;
+        float candidateBase = 0;
+        float sumOfPowers = 0;
 
-        while ((0.001f * check) < maximumFairnessModifier)
+        while ((0.001f * sumOfPowers) < maximumFairnessModifier)
         {
-            calc += 0.1f;
-            check = 0;
+            candidateBase += 0.1f;
+            sumOfPowers = 0;
 
             for (int i = maximumConsecutiveGames; i >= 0; i--)
             {
-                check += Mathf.Pow(calc, i);
+                sumOfPowers += Mathf.Pow(candidateBase, i);
             }
         }
         
-        return calc;
+        return candidateBase;
     }
 }

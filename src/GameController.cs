@@ -129,11 +129,9 @@ public class GameController : MonoBehaviour
 
         _shakingCamera = true; 
 
-        Camera cam = Camera.main;
-
         // The OnComplete callback clears the flag. A tween that is killed before it finishes would
         // leave the flag set.
-        cam.DOShakePosition(duration, strength, vibrato, randomness).OnComplete(DoneShaking);
+        Camera.main.DOShakePosition(duration, strength, vibrato, randomness).OnComplete(DoneShaking);
     }
 
     public void RateGame()

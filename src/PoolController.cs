@@ -92,9 +92,7 @@ public class PoolController : SerializedMonoBehaviour
 
         if (poolData.ContainerTransform.childCount > 0)
         {
-            GameObject returnGameObject = poolData.ContainerTransform.GetChild(0).gameObject;
-
-            return returnGameObject;
+            return poolData.ContainerTransform.GetChild(0).gameObject;
         }
 
         if (poolData.CanGrow)
@@ -112,12 +110,12 @@ public class PoolController : SerializedMonoBehaviour
         return null;
     }
 
-    public void ReturnPooledObject(PoolType poolType, GameObject tempGameObject)
+    public void ReturnPooledObject(PoolType poolType, GameObject pooledGameObject)
     {
         PoolData poolData = PoolDictionary[poolType];
 
-        tempGameObject.transform.SetParent(poolData.ContainerTransform);
-        tempGameObject.SetActive(false);
+        pooledGameObject.transform.SetParent(poolData.ContainerTransform);
+        pooledGameObject.SetActive(false);
     }
 
     /// <summary>
