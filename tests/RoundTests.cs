@@ -5,7 +5,7 @@ using Xunit;
 
 /// <summary>
 /// A round through the host, by clicking squares as a player does: the board, the opponent, captures,
-/// kings, the round's end and its clock (J3, J4, J6 to J9 and issue 5).
+/// kings, the round's end and its clock.
 /// </summary>
 public class RoundTests
 {
@@ -16,7 +16,7 @@ public class RoundTests
     static void SetCount(string field, int value) => Engine.Set(Play.Get<WorldController>(), field, value);
 
     [Fact]
-    public void J3_hard_picked_on_the_picker_shows_Hard_and_a_win_pays_captures_plus_20()
+    public void Hard_picked_on_the_picker_shows_Hard_and_a_win_pays_captures_plus_20()
     {
         using (Play play = new Play())
         {
@@ -36,7 +36,7 @@ public class RoundTests
     }
 
     [Fact]
-    public void J4_round_sets_up_the_pieces_and_a_selected_piece_moves_to_a_lit_target()
+    public void Round_sets_up_the_pieces_and_a_selected_piece_moves_to_a_lit_target()
     {
         using (Play play = new Play())
         {
@@ -55,7 +55,7 @@ public class RoundTests
     }
 
     [Fact]
-    public void J6_opponent_replies_legally_and_takes_a_forced_multi_jump_that_crowns_on_row_0()
+    public void Opponent_replies_legally_and_takes_a_forced_multi_jump_that_crowns_on_row_0()
     {
         using (Play play = new Play())
         {
@@ -90,7 +90,7 @@ public class RoundTests
     }
 
     [Fact]
-    public void J7_player_capture_is_forced_goes_on_jumping_and_crowns_a_king_that_moves_back()
+    public void Player_capture_is_forced_goes_on_jumping_and_crowns_a_king_that_moves_back()
     {
         using (Play play = new Play())
         {
@@ -121,7 +121,7 @@ public class RoundTests
     }
 
     [Fact]
-    public void J7_a_king_whose_capture_lands_on_the_edge_jumps_on()
+    public void A_king_whose_capture_lands_on_the_edge_jumps_on()
     {
         using (Play play = new Play())
         {
@@ -134,7 +134,7 @@ public class RoundTests
     }
 
     [Fact]
-    public void J8_twelve_captures_win_with_captures_plus_10_and_a_loss_pays_the_captures_only()
+    public void Twelve_captures_win_with_captures_plus_10_and_a_loss_pays_the_captures_only()
     {
         string dataPath;
         using (Play play = new Play())
@@ -170,7 +170,7 @@ public class RoundTests
     }
 
     [Fact]
-    public void J9_round_clock_shows_mm_ss_and_stands_still_while_paused()
+    public void Round_clock_shows_mm_ss_and_stands_still_while_paused()
     {
         using (Play play = new Play())
         {
@@ -188,7 +188,7 @@ public class RoundTests
     }
 
     [Fact]
-    public void Issue5_hard_opponent_leaves_White_the_fewest_captures()
+    public void Hard_opponent_leaves_White_the_fewest_captures()
     {
         using (Play play = new Play())
         {
@@ -205,7 +205,7 @@ public class RoundTests
     }
 
     [Fact]
-    public void Issue5_player_with_only_a_capture_is_not_the_loser()
+    public void Player_with_only_a_capture_is_not_the_loser()
     {
         using (Play play = new Play())
         {

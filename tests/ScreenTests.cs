@@ -19,7 +19,7 @@ public class ScreenTests
     static void EndRound(Play play) => play.Run("call WorldController.GameContinue false");
 
     [Fact]
-    public void J1_splash_loads_the_game_after_4_1_seconds()
+    public void Splash_loads_the_game_after_4_1_seconds()
     {
         using (Play play = new Play(toMenu: false))
         {
@@ -33,7 +33,7 @@ public class ScreenTests
     }
 
     [Fact]
-    public void J2_main_menu_shows_saved_coins_and_theme()
+    public void Main_menu_shows_saved_coins_and_theme()
     {
         string path;
         using (Play play = new Play())
@@ -53,7 +53,7 @@ public class ScreenTests
     }
 
     [Fact]
-    public void J5_first_play_tutorial_then_countdown_later_plays_and_switch_off_only_count_down()
+    public void First_play_tutorial_then_countdown_later_plays_and_switch_off_only_count_down()
     {
         using (Play play = new Play())
         {
@@ -88,7 +88,7 @@ public class ScreenTests
     }
 
     [Fact]
-    public void J10_pause_stops_the_round_resume_counts_down_home_leaves()
+    public void Pause_stops_the_round_resume_counts_down_home_leaves()
     {
         using (Play play = new Play())
         {
@@ -115,7 +115,7 @@ public class ScreenTests
     }
 
     [Fact]
-    public void J11_options_are_saved_on_close_and_back_with_their_volumes_on_restart()
+    public void Options_are_saved_on_close_and_back_with_their_volumes_on_restart()
     {
         string path;
         using (Play play = new Play())
@@ -136,7 +136,7 @@ public class ScreenTests
     }
 
     [Fact]
-    public void J12_reset_yes_restores_defaults_and_saves_no_goes_back()
+    public void Reset_yes_restores_defaults_and_saves_no_goes_back()
     {
         string path;
         using (Play play = new Play())
@@ -168,7 +168,7 @@ public class ScreenTests
     }
 
     [Fact]
-    public void J14_theme_shop_buys_equips_or_refuses()
+    public void Theme_shop_buys_equips_or_refuses()
     {
         string path;
         using (Play play = new Play())
@@ -203,7 +203,7 @@ public class ScreenTests
     }
 
     [Fact]
-    public void J15_coin_shop_takes_200_or_100_down_to_zero_then_refuses()
+    public void Coin_shop_takes_200_or_100_down_to_zero_then_refuses()
     {
         string path;
         using (Play play = new Play())
@@ -226,7 +226,7 @@ public class ScreenTests
     }
 
     [Fact]
-    public void J16_credits_open_the_store_and_facebook_pages()
+    public void Credits_open_the_store_and_facebook_pages()
     {
         using (Play play = new Play())
         {
@@ -239,7 +239,7 @@ public class ScreenTests
     }
 
     [Fact]
-    public void J17_rate_prompt_after_five_plays_rates_or_postpones()
+    public void Rate_prompt_after_five_plays_rates_or_postpones()
     {
         string path;
         using (Play play = new Play())
@@ -287,7 +287,7 @@ public class ScreenTests
     }
 
     [Fact]
-    public void J20_info_pop_ups_show_title_and_text_and_ok_goes_back()
+    public void Info_pop_ups_show_title_and_text_and_ok_goes_back()
     {
         using (Play play = new Play())
         {
@@ -308,7 +308,7 @@ public class ScreenTests
     }
 
     [Fact]
-    public void J21_a_save_edited_by_hand_shows_the_locked_hacked_info()
+    public void A_save_edited_by_hand_shows_the_locked_hacked_info()
     {
         string path;
         using (Play play = new Play()) path = play.DataPath;
@@ -326,7 +326,7 @@ public class ScreenTests
     }
 
     [Fact]
-    public void J22_back_key_on_the_main_menu_confirms_before_quitting()
+    public void Back_key_on_the_main_menu_confirms_before_quitting()
     {
         using (Play play = new Play())
         {
@@ -340,7 +340,7 @@ public class ScreenTests
     }
 
     [Fact]
-    public void J23_back_key_and_backdrop_go_back_except_on_locked_screens()
+    public void Back_key_and_backdrop_go_back_except_on_locked_screens()
     {
         using (Play play = new Play())
         {
@@ -363,7 +363,7 @@ public class ScreenTests
     }
 
     [Fact]
-    public void J26_theme_7_colours_camera_texts_buttons_and_panels()
+    public void Theme_7_colours_camera_texts_buttons_and_panels()
     {
         using (Play play = new Play())
         {

@@ -38,7 +38,7 @@ public class ServiceTests
     static string[] Events(string output) => output.Split('\n').Where(l => l.StartsWith("[analytics] ")).Select(l => l.Substring(12)).ToArray();
 
     [Fact]
-    public void J2_cross_promotion_opens_game_ignores_it_offers_next_remove_ads_only_with_ads()
+    public void Cross_promotion_opens_game_ignores_it_offers_next_remove_ads_only_with_ads()
     {
         string data;
         using (Play play = new Play())
@@ -61,7 +61,7 @@ public class ServiceTests
     }
 
     [Fact]
-    public void J8_game_over_counts_ad_delay_down_interstitial_only_at_zero_with_ads_enabled()
+    public void Game_over_counts_ad_delay_down_interstitial_only_at_zero_with_ads_enabled()
     {
         using (Play play = new Play())
         {
@@ -87,7 +87,7 @@ public class ServiceTests
     }
 
     [Fact]
-    public void J13_restore_answers_unpaid_and_grants_nothing_a_purchase_grants_its_coins()
+    public void Restore_answers_unpaid_and_grants_nothing_a_purchase_grants_its_coins()
     {
         string data;
         using (Play play = new Play())
@@ -109,7 +109,7 @@ public class ServiceTests
     }
 
     [Fact]
-    public void J18_free_coins_video_adds_50_saved_offline_or_unloaded_shows_info()
+    public void Free_coins_video_adds_50_saved_offline_or_unloaded_shows_info()
     {
         string data;
         using (Play play = new Play())
@@ -137,7 +137,7 @@ public class ServiceTests
     }
 
     [Fact]
-    public void J19_continue_offer_counts_down_yes_plays_video_no_timeout_offline_end_round()
+    public void Continue_offer_counts_down_yes_plays_video_no_timeout_offline_end_round()
     {
         using (Play play = new Play())
         {
@@ -180,7 +180,7 @@ public class ServiceTests
     }
 
     [Fact]
-    public void J24_music_loops_effects_use_free_channels_at_most_10_volumes_follow_options()
+    public void Music_loops_effects_use_free_channels_at_most_10_volumes_follow_options()
     {
         using (Play play = new Play())
         {
@@ -206,7 +206,7 @@ public class ServiceTests
     }
 
     [Fact]
-    public void J25_screens_and_rounds_reach_the_tracker()
+    public void Screens_and_rounds_reach_the_tracker()
     {
         using (Play play = new Play(null, false))
         {
@@ -219,7 +219,7 @@ public class ServiceTests
     }
 
     [Fact]
-    public void J27_floating_text_placed_rises_fades_returns_to_pool()
+    public void Floating_text_placed_rises_fades_returns_to_pool()
     {
         using (Play play = new Play())
         {
@@ -253,7 +253,7 @@ public class ServiceTests
     }
 
     [Fact]
-    public void J28_panels_slide_and_scale_with_backdrop_pulse_flash_swap_ripple_run()
+    public void Panels_slide_and_scale_with_backdrop_pulse_flash_swap_ripple_run()
     {
         using (Play play = new Play())
         {
@@ -312,7 +312,7 @@ public class ServiceTests
     }
 
     [Fact]
-    public void J29_J32_third_demo_button_shakes_camera_once_second_call_ignored()
+    public void Third_demo_button_shakes_camera_once_second_call_ignored()
     {
         using (Play play = new Play())
         {
@@ -329,7 +329,7 @@ public class ServiceTests
     }
 
     [Fact]
-    public void J30_frame_rate_vsync_rate_page_vibration_only_when_enabled_comma_number()
+    public void Frame_rate_vsync_rate_page_vibration_only_when_enabled_comma_number()
     {
         Application.targetFrameRate = -1;
         QualitySettings.vSyncCount = 1;
@@ -351,7 +351,7 @@ public class ServiceTests
     }
 
     [Fact]
-    public void J30_J31_publish_check_writes_missing_UWP_setup_as_errors_to_debug_file()
+    public void Publish_check_writes_missing_UWP_setup_as_errors_to_debug_file()
     {
         using (Play play = new Play())
         {
@@ -362,7 +362,7 @@ public class ServiceTests
     }
 
     [Fact]
-    public void J32_demo_buttons_log_demo_and_100_weighted_picks()
+    public void Demo_buttons_log_demo_and_100_weighted_picks()
     {
         using (Play play = new Play())
         {
@@ -376,7 +376,7 @@ public class ServiceTests
     }
 
     [Fact]
-    public void J33_drag_moves_the_object_to_the_pointer()
+    public void Drag_moves_the_object_to_the_pointer()
     {
         using (Play play = new Play())
         {
@@ -386,7 +386,7 @@ public class ServiceTests
     }
 
     [Fact]
-    public void J34_not_on_UWP_object_stays_hidden_on_UWP_object_shown()
+    public void Not_on_UWP_object_stays_hidden_on_UWP_object_shown()
     {
         using (Play play = new Play())
         {
@@ -405,7 +405,7 @@ public class ServiceTests
     }
 
     [Fact]
-    public void J35_UI_editor_buttons_move_panels_open_screens_and_set_scaler()
+    public void UI_editor_buttons_move_panels_open_screens_and_set_scaler()
     {
         using (Play play = new Play())
         {
