@@ -98,7 +98,7 @@ public class FairnessController : MonoBehaviour
     }
 
     /// <summary>
-    /// Finds the smallest base, in steps of 0.1, at which 0.001 times the sum of base^0 through
+    /// Finds the smallest base, in steps of 0.1, at which _delta times the sum of base^0 through
     /// base^N reaches the maximum. Then one full streak of N games can cover the whole range. For
     /// example, N=7 and a maximum of 0.2: at 1.9 the sum is about 188, short of 200, and at 2.0 it
     /// is 255, so the result is about 2.0.
@@ -112,7 +112,7 @@ public class FairnessController : MonoBehaviour
         float candidateBase = 0;
         float sumOfPowers = 0;
 
-        while ((0.001f * sumOfPowers) < maximumFairnessModifier)
+        while ((_delta * sumOfPowers) < maximumFairnessModifier)
         {
             candidateBase += 0.1f;
             sumOfPowers = 0;
